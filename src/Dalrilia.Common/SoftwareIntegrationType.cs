@@ -1,0 +1,10 @@
+namespace Dalrilia.Common
+{
+    /// <summary>
+    /// The accounting package a forecast is integrated with.
+    /// </summary>
+    public enum SoftwareIntegrationType
+    {
+        MyobAdvanced,
+    }
+}
