@@ -62,14 +62,18 @@ namespace Dalrilia.Example
             }
             Console.WriteLine("Opened " + details.DatabaseName + ", version " + DalriliaDb.GetDatabaseVersion());
 
-            int? nodeId = DalriliaDb.Insert(typeof(IDbTable_Node), new[] { "NodeType", "Name", "OrderIndex" }, NodeType.LhsReceipts, "Sales", 1);
-            Record record = new Record { NodeId = nodeId, RecordCode02 = "North" };
+            int? forecastId = DalriliaDb.Insert(typeof(IDbTable_Node), new[] { "NodeType", "Name" }, NodeType.Report, "Forecast");
+            int? nodeId = DalriliaDb.Insert(typeof(IDbTable_Node), new[] { "NodeType", "Name", "ParentNodeId", "OrderIndex" }, NodeType.LhsReceipts, "Sales", forecastId, 1);
+            Record record = new Record { NodeId = nodeId, ForecastNodeId = forecastId, RecordCode02 = "North" };
             DalriliaDb.Save(record);
             record.FullGLCode = "4000-01";
 
             Record loaded = new Record { IsLoading = true };
             DalriliaDb.Load(loaded, nodeId);
             Console.WriteLine("Loaded record " + loaded.Id + " of node " + loaded.NodeId + ": code " + loaded.RecordCode02 + ", GL code " + loaded.FullGLCode);
+
+            DalriliaDb.SetValue(nodeId, 0, 1250.50m);
+            Console.WriteLine("Value at period 0: " + DalriliaDb.GetValue(nodeId, 0) + "; label of " + NodeType.LhsReceipts + ": " + Localization.GetEnglishLabel(NodeType.LhsReceipts));
             return 0;
         }
     }
