@@ -74,6 +74,7 @@ namespace Dalrilia.Example
 
             DalriliaDb.SetValue(nodeId, 0, 1250.50m);
             Console.WriteLine("Value at period 0: " + DalriliaDb.GetValue(nodeId, 0) + "; label of " + NodeType.LhsReceipts + ": " + Localization.GetEnglishLabel(NodeType.LhsReceipts));
+            Console.WriteLine("Codes 02 of the forecast's records: " + string.Join(", ", DalriliaDb.GetAllRecordCode02(forecastId)));
             return 0;
         }
     }
