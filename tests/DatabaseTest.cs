@@ -26,6 +26,12 @@ namespace Dalrilia.DataAccessLayer.Tests
             Assert.True(DalriliaDb.IsValid, DalriliaDb.ConnectionException?.ToString());
         }
 
+        protected class NodeRef : IDbNode
+        {
+            public int? Id { get; set; }
+            public NodeType NodeType { get { return NodeType.RhsSpecialRate; } }
+        }
+
         protected static int Node(NodeType type, string name, int? parent = null, int order = 0)
         {
             return DalriliaDb.Insert(typeof(IDbTable_Node), new[] { "NodeType", "Name", "ParentNodeId", "OrderIndex" }, type, name, parent, order).Value;

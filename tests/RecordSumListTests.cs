@@ -9,12 +9,6 @@ namespace Dalrilia.DataAccessLayer.Tests
 {
     public class RecordSumListTests : DatabaseTest
     {
-        private class NodeRef : IDbNode
-        {
-            public int? Id { get; set; }
-            public NodeType NodeType { get { return NodeType.RhsSpecialRate; } }
-        }
-
         private const string RecordColumns = "NodeId,ForecastNodeId,SectionNodeId,CurrencyNodeId,BankNodeId,SalesTaxRateNodeId,RecordCode02,RecordCode03";
         private const string ResultColumns = "NodeId,RecordNodeId,SectionNodeId,BudgetNodeId,BudgetType,BudgetDataType,CurrencyNodeId,BudgetDataNodeId";
 

@@ -10,12 +10,6 @@ namespace Dalrilia.DataAccessLayer.Tests
 {
     public class TreeValueLabelTests : DatabaseTest
     {
-        private class NodeRef : IDbNode
-        {
-            public int? Id { get; set; }
-            public NodeType NodeType { get { return NodeType.RhsSpecialRate; } }
-        }
-
         private static int[] Ids(DataTable nodes)
         {
             return nodes.Rows.Cast<DataRow>().Select(row => (int)row["Id"]).ToArray();
