@@ -389,10 +389,11 @@ namespace Dalrilia.DataAccessLayer
             }, nodeId);
         }
 
-        // A node's row in the Node table is the one whose Id is the node; elsewhere its NodeId is.
+        // A row is found by its NodeId where the table has one, else (the Node table) by its Id.
         private static string KeyColumn(string table)
         {
-            return table == DalriliaDb.GetTableName(typeof(IDbTable_Node)) ? "\"Id\"" : "\"NodeId\"";
+            Type type = typeof(IDbTable).Assembly.GetType(typeof(IDbTable).Namespace + "." + typeof(IDbTable).Name + "_" + table);
+            return type != null && typeof(IDbNodeId).IsAssignableFrom(type) ? "\"NodeId\"" : "\"Id\"";
         }
 
         public object[] GetEntityProperty(int? nodeId, string table, params string[] prop)

@@ -111,6 +111,7 @@ namespace Dalrilia.DataAccessLayer.Tests
             int other = DalriliaDb.Insert(typeof(IDbTable_IntegrationMapping), new[] { "ForecastNodeId" }, forecast + 1).Value;
             foreach (Tuple<int, string> gl in new[] { Tuple.Create(first, "4000"), Tuple.Create(first, "4000"), Tuple.Create(first, "5000"), Tuple.Create(second, "4000"), Tuple.Create(other, "4000"), Tuple.Create(other, "4000") })
                 Row(typeof(IDbTable_GLAccountSectionMapping), "IntegrationMappingId,GLAccountCode", gl.Item1, gl.Item2);
+            Assert.Equal(new object[] { forecast }, DalriliaDb.GetEntityProperty(second, "IntegrationMapping", "ForecastNodeId"));
             DataSet mapping = DalriliaDb.GetIntegrationMapping(forecast);
             Assert.Equal(new[] { 2, 4 }, mapping.Tables.Cast<DataTable>().Select(table => table.Rows.Count));
             DalriliaDb.ExecuteDuplicateDelete(forecast);
