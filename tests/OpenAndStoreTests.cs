@@ -78,6 +78,7 @@ namespace Dalrilia.DataAccessLayer.Tests
             Assert.Equal(Enum.GetValues(typeof(NodeType)).Length, DalriliaDb.GetDataView("SELECT * FROM \"NodeType\"").Count);
             Assert.Equal(DalriliaDb.ProgramVersion, DalriliaDb.GetDatabaseVersion());
             Assert.Equal("3.1.0", DalriliaDb.ProgramVersion);
+            DalriliaDb.ReindexDB();
 
             DalriliaDb.ExecuteNonQuery("DELETE FROM \"NodeType\"");
             DalriliaDb.Init(typeof(PostgreSqlDb));
