@@ -20,11 +20,6 @@ namespace Dalrilia.DataAccessLayer
     {
         private const string MaintenanceDatabase = "postgres";
 
-        /// <summary>
-        /// Separates the names of a node path (GetNodeIdsByName, ConsolidationValueList.NodePathByName).
-        /// </summary>
-        public const string PathSeparator = "\\";
-
         private static readonly string[] OwnTables = { "DatabaseVersion", "LocalizedLabel", "IntegrationSegments", "IntegrationSubAccounts", "XeroToken", "NodeType", "InputDataUnit" };
         private static readonly string[] ValueKeys = { "NodeId", "Index" };
 
@@ -157,11 +152,6 @@ namespace Dalrilia.DataAccessLayer
         private static string Quote(string name)
         {
             return "\"" + name.Replace("\"", "\"\"") + "\"";
-        }
-
-        private static string Placeholders(int first, int count)
-        {
-            return string.Join(", ", Enumerable.Range(first, count).Select(i => "@p" + i));
         }
 
         private static int? ToInt(object value)
@@ -339,7 +329,7 @@ namespace Dalrilia.DataAccessLayer
         {
             string[] names = columns.ToArray();
             string sql = "INSERT INTO " + Quote(table)
-                + (names.Length == 0 ? " DEFAULT VALUES" : " (" + string.Join(", ", names.Select(Quote)) + ") VALUES (" + Placeholders(0, names.Length) + ")")
+                + (names.Length == 0 ? " DEFAULT VALUES" : " (" + string.Join(", ", names.Select(Quote)) + ") VALUES (" + string.Join(", ", names.Select((name, i) => "@p" + i)) + ")")
                 + " RETURNING \"Id\"";
             return ToInt(Scalar(sql, values.ToArray()));
         }
@@ -490,6 +480,7 @@ namespace Dalrilia.DataAccessLayer
 
         public object[] GetNodeIdsByName(int? forecastNodeId, string nodePathByName)
         {
+            // stp_LoadTree joins the names below the forecast with "\", as NodePathByName holds them.
             return Column<int>("SELECT \"NodeId\" FROM \"stp_LoadTree\"(@p0) WHERE \"Depth\" > 0 AND \"NamePath\" = @p1 ORDER BY \"SortPath\"", forecastNodeId, nodePathByName)
                 .Cast<object>().ToArray();
         }
