@@ -823,13 +823,13 @@ namespace Dalrilia.DataAccessLayer
         public void SetConsolidatedResult(int? recordNodeId, int? currencyNodeId, int? budgetNodeId, NodeType budgetDataType, int index, decimal value)
         {
             NonQuery(ReplaceValueCommand("ConsolidationValueList", ConsolidatedKeys, new[] { "@p0", "@p1", "@p2", "@p3", "@p4" }, "@p5"),
-                recordNodeId, currencyNodeId, budgetNodeId, budgetDataType, index, value);
+                recordNodeId ?? 0, currencyNodeId ?? 0, budgetNodeId ?? 0, budgetDataType, index, value);
         }
 
         public decimal GetConsolidatedResult(int? recordNodeId, int? currencyNodeId, int? budgetNodeId, NodeType budgetDataType, int index)
         {
             object value = Scalar("SELECT \"Value\" FROM \"ConsolidationValueList\" WHERE \"RecordNodeId\" = @p0 AND \"CurrencyNodeId\" = @p1"
-                + " AND \"BudgetNodeId\" = @p2 AND \"BudgetDataType\" = @p3 AND \"Index\" = @p4 LIMIT 1", recordNodeId, currencyNodeId, budgetNodeId, budgetDataType, index);
+                + " AND \"BudgetNodeId\" = @p2 AND \"BudgetDataType\" = @p3 AND \"Index\" = @p4 LIMIT 1", recordNodeId ?? 0, currencyNodeId ?? 0, budgetNodeId ?? 0, budgetDataType, index);
             return value == null ? 0 : (decimal)value;
         }
 

@@ -61,12 +61,16 @@ namespace Dalrilia.DataAccessLayer.Tests
             Assert.Contains(20m, Column(DalriliaDb.GetConsolidatedValues(group, false, 0), "Value"));
             Assert.Contains(22m, Column(DalriliaDb.GetConsolidatedValues(group, true, 0), "Value"));
 
-            Assert.Equal(22m, DalriliaDb.GetConsolidatedResult(widgets, 0, doubled, NodeType.Plus, 0));
-            DalriliaDb.SetConsolidatedResult(widgets, 0, doubled, NodeType.Plus, 0, 30m);
-            DalriliaDb.SetConsolidatedResult(widgets, 0, doubled, NodeType.Plus, 1, 31m);
-            Assert.Equal(30m, DalriliaDb.GetConsolidatedResult(widgets, 0, doubled, NodeType.Plus, 0));
-            Assert.Equal(31m, DalriliaDb.GetConsolidatedResult(widgets, 0, doubled, NodeType.Plus, 1));
-            Assert.Equal(0m, DalriliaDb.GetConsolidatedResult(widgets, 0, doubled, NodeType.Minus, 0));
+            // The records have no currency, so a caller passes null, which the worked-out rows store as 0.
+            Assert.Equal(22m, DalriliaDb.GetConsolidatedResult(widgets, null, doubled, NodeType.Plus, 0));
+            DalriliaDb.SetConsolidatedResult(widgets, null, doubled, NodeType.Plus, 0, 30m);
+            DalriliaDb.SetConsolidatedResult(widgets, null, doubled, NodeType.Plus, 1, 31m);
+            int pounds = Node(NodeType.Report, "GBP");
+            DalriliaDb.SetConsolidatedResult(widgets, pounds, doubled, NodeType.Plus, 1, 32m);
+            Assert.Equal(30m, DalriliaDb.GetConsolidatedResult(widgets, null, doubled, NodeType.Plus, 0));
+            Assert.Equal(31m, DalriliaDb.GetConsolidatedResult(widgets, null, doubled, NodeType.Plus, 1));
+            Assert.Equal(32m, DalriliaDb.GetConsolidatedResult(widgets, pounds, doubled, NodeType.Plus, 1));
+            Assert.Equal(0m, DalriliaDb.GetConsolidatedResult(widgets, null, doubled, NodeType.Minus, 0));
         }
 
         [Fact]
