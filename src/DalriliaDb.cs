@@ -295,13 +295,12 @@ namespace Dalrilia.DataAccessLayer
                 if (!ValueCache.ContainsKey(key))
                 {
                     // Try to get the value 
-                    ValueCache[key] = Database.GetValue(nodeId, index, defaultValue);
+                    ValueCache.TryAdd(key, Database.GetValue(nodeId, index, defaultValue));
                 }
             }
 
-            // Reads the cache again rather than returning a local copy, so this can throw if
-            // ClearValueCache removed the key in between.
-            return ValueCache[key];
+            // Reloads the value if ClearValueCache removed the key in between.
+            return ValueCache.GetOrAdd(key, k => Database.GetValue(nodeId, index, defaultValue));
         }
 
         public static string GetValueListUpdateScript(int? nodeId, int index, decimal value)
@@ -317,15 +316,13 @@ namespace Dalrilia.DataAccessLayer
 
         public static void GetAllValues(int? nodeId, int fromIndex, int toIndex, decimal defaultValue = 0)
         {
-            // The database round trip happens outside the lock, so only writing to the cache is
-            // serialised. Every index in the range gets an entry, and any index missing from the
-            // results takes defaultValue.
-            Tuple<int, decimal>[] results = Database.GetAllValues(nodeId, fromIndex, toIndex);
-            // The ConcurrentDictionary itself is used as the lock object, so this block does not
-            // interleave with other code that also locks ValueCache. Plain indexer writes
-            // elsewhere, such as in SetValue, do not take this lock.
+            // Every index in the range gets an entry, and any index missing from the results takes
+            // defaultValue. The ConcurrentDictionary itself is used as the lock object, so this
+            // block, with its database round trip, does not interleave with SetValue, which also
+            // locks ValueCache.
             lock (ValueCache)
             {
+                Tuple<int, decimal>[] results = Database.GetAllValues(nodeId, fromIndex, toIndex);
                 for (int i = fromIndex; i <= toIndex; i++)
                 {
                     Tuple<int?, int> key = Tuple.Create<int?, int>(nodeId, i);
@@ -396,18 +393,23 @@ namespace Dalrilia.DataAccessLayer
             // The database is written only when the cached value differs, so a repeated identical
             // SetValue costs no round trip. A write made outside this method leaves the cache
             // stale until it is cleared.
-            if (ValueCache.ContainsKey(key))
+            // Locked so that GetAllValues can't put back a value it read before this write.
+            lock (ValueCache)
             {
-                if (value != ValueCache[key])
+                decimal cachedValue;
+                if (ValueCache.TryGetValue(key, out cachedValue))
+                {
+                    if (value != cachedValue)
+                    {
+                        ValueCache[key] = value;
+                        Database.SetValue(nodeId, index, value);
+                    }
+                }
+                else
                 {
                     ValueCache[key] = value;
                     Database.SetValue(nodeId, index, value);
                 }
-            }
-            else
-            {
-                ValueCache[key] = value;
-                Database.SetValue(nodeId, index, value);
             }
         }
 
