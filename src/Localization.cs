@@ -176,7 +176,7 @@ namespace Dalrilia.DataAccessLayer
                                 labelValue = labelValue.Replace("As Percentage ", "As % ");
 
                             if (labelValue.StartsWith("Provisioning Tax "))
-                                labelValue = labelValue.Replace("Income Tax ", "");
+                                labelValue = labelValue.Replace("Provisioning Tax ", "");
                             else if (labelValue.StartsWith("Total Retained Earnings "))
                                 labelValue = labelValue.Replace("Total Retained Earnings ", "");
                             else if (labelValue.StartsWith("Total "))
@@ -194,7 +194,7 @@ namespace Dalrilia.DataAccessLayer
                                 .Replace(" From ", " from ")
                                 .Replace(" For ", " for ")
                                 .Replace(" To ", " to ")
-                                .Replace("GST", "VAT");
+                                .Replace("G S T", "VAT");
 
                             break;
                     }
