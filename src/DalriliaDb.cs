@@ -218,7 +218,7 @@ namespace Dalrilia.DataAccessLayer
             // Writes made while an entity is still loading its properties are skipped, so filling
             // an entity from the database never echoes back as an update.
             if (entity.IsLoading) { return false;}
-            return Database.Save((IDbTable)entity, GetColumns((IDbTable)entity), GetValues((IDbTable)entity));
+            return Database.Save(entity, GetColumns(entity), GetValues(entity));
         }
 
         public static bool Save<T>(Expression<Func<T>> propertyExpression, bool forceSaving = false)
@@ -233,22 +233,22 @@ namespace Dalrilia.DataAccessLayer
             string column = me.Member.Name;
             T value = propertyExpression.Compile()();
 
-            return Database.Save((IDbTable)entity, new[] { column }, new object[] { value });
+            return Database.Save(entity, new[] { column }, new object[] { value });
         }
 
         public static bool Load<T>(T entity, int? nodeId) where T : IDbEntity
         {
-            return Load(entity, nodeId, GetColumns((IDbTable)entity));
+            return Load(entity, nodeId, GetColumns(entity));
         }
 
         public static bool Load<T>(T entity, int? nodeId, IEnumerable<string> columns) where T : IDbEntity
         {
-            return Database.Load((IDbTable)entity, nodeId, columns);
+            return Database.Load(entity, nodeId, columns);
         }
 
         public static bool Load<T>(T entity, params string[] columns) where T : IDbEntity
         {
-            return Database.Load((IDbTable)entity, entity.NodeId, columns);
+            return Database.Load(entity, entity.NodeId, columns);
         }
 
         public static DataTable LoadChildren(int? id, bool forConsolidation = false)
